@@ -75,7 +75,7 @@ namespace SmartPhoneAlbum
 			imgThumbnail.Images.Add(fileIcon);
 			lstShowImg.LargeImageList=imgThumbnail;
 			
-			fullPath[0]="\\";
+			fullPath[0]=Path.DirectorySeparatorChar.ToString();
 			ShowDir(fullPath[0]);
 		}
 		private void ShowDir(string newdir)
@@ -154,7 +154,7 @@ namespace SmartPhoneAlbum
 				if (depth==1)
 					path=selItem.Text;
 				else
-					path="\\"+selItem.Text;
+					path=Path.DirectorySeparatorChar+selItem.Text;
 				fullPath[depth]=fullPath[depth-1]+path;
 			}
 			else
