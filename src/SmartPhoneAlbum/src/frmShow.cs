@@ -267,6 +267,19 @@ namespace SmartPhoneAlbum
 			}
 		}
 
+		private void frmShow_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+		{
+			if (menuItem7.Checked==true)
+			{
+				rectBuff=new Rectangle(xOffset,yOffset,pictureBox1.Width,pictureBox1.Height);
+				imgBuff=new Bitmap(pictureBox1.Width,pictureBox1.Height);
+				Graphics g=Graphics.FromImage(imgBuff);
+				g.DrawImage(imgPan,0,0,rectBuff,GraphicsUnit.Pixel);
+				g.Dispose();
+				pictureBox1.Image=imgBuff;
+			}
+		}
+
 		private void menuItem7_Click(object sender, System.EventArgs e)
 		{
 			if (menuItem7.Checked==false)
