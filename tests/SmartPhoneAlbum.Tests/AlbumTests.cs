@@ -161,6 +161,7 @@ namespace SmartPhoneAlbum.Tests
 			string[] before = Names;
 			Activate("d.txt");
 			Assert.Equal(before, Names);
+			Assert.Equal(5, Field<ImageList>(main, "imgThumbnail").Images.Count);
 			Activate("sub");
 			Assert.Equal(new[] { ".." }, Names);
 		}
@@ -222,8 +223,11 @@ namespace SmartPhoneAlbum.Tests
 		public void PanMovesTheViewWithTheArrowKeysUpToTheEdge()
 		{
 			frmShow view = View("c.BMP");
+			view.Update();
 			Click(view, "menuItem7");
-			foreach (Keys key in new[] { Keys.Right, Keys.Right, Keys.Right, Keys.Down, Keys.Down })
+			view.Update();
+			Assert.Equal(new Size(176, 179), Image(view).Size);
+			foreach (Keys key in new[] { Keys.Up, Keys.Left, Keys.Right, Keys.Right, Keys.Right, Keys.Down, Keys.Down })
 				Call(view, "OnKeyDown", new KeyEventArgs(key));
 			view.Update();
 			Assert.Equal(Color.FromArgb(3, 2, 100).ToArgb(), Image(view).GetPixel(0, 0).ToArgb());
@@ -231,6 +235,13 @@ namespace SmartPhoneAlbum.Tests
 				Call(view, "OnKeyDown", new KeyEventArgs(Keys.Right));
 			view.Update();
 			Assert.Equal(Color.FromArgb(200 - 176, 2, 100).ToArgb(), Image(view).GetPixel(0, 0).ToArgb());
+			Click(view, "menuItem6");
+			Call(view, "OnKeyDown", new KeyEventArgs(Keys.Down));
+			view.Update();
+			int average = (200 - 176 + 3 + 100) / 3;
+			Assert.Equal(Color.FromArgb(average, average, average).ToArgb(), Image(view).GetPixel(0, 0).ToArgb());
+			Click(view, "menuItem7");
+			Assert.Equal(new Size(200, 200), Image(view).Size);
 		}
 
 		[Fact]

@@ -170,13 +170,15 @@ namespace SmartPhoneAlbum
 				depth--;
 				frmNewForm.ShowDialog();
 			}
-			else
+			else if (Directory.Exists(fullPath[depth]))
 			{
 				imgThumbnail.Images.Clear();
 				imgThumbnail.Images.Add(folderIcon);
 				imgThumbnail.Images.Add(fileIcon);
 				ShowDir(fullPath[depth]);
 			}
+			else
+				depth--;
 		}
 		
 		

@@ -126,16 +126,16 @@ namespace SmartPhoneAlbum
 		{
 			Cursor.Current=Cursors.WaitCursor;
 			if (imgGrey==null)
-				imgGrey=new Bitmap(pictureBox1.Image);
+				imgGrey=new Bitmap(imgLarge);
 			if (imgBuffer==null)
 				imgBuffer=new Bitmap(imgGrey);
 			if (bTurn==false)
 			{
 				if (bGrey==false)
 				{
-					for (int y=0; y < pictureBox1.Image.Height;y++)
+					for (int y=0; y < imgGrey.Height;y++)
 					{
-						for (int x=0; x < pictureBox1.Image.Width;x++)
+						for (int x=0; x < imgGrey.Width;x++)
 						{
 							Color pixels;
 							int average;
@@ -188,7 +188,7 @@ namespace SmartPhoneAlbum
 			{
 				if (yDif!=0)
 				{
-					if (yOffset>=0 && yOffset <=yDif)
+					if (yOffset>0 && yOffset <=yDif)
 						yOffset--;
 					else if (yOffset<0)
 						yOffset=0;
@@ -208,7 +208,7 @@ namespace SmartPhoneAlbum
 			{
 				if (xDif!=0)
 				{
-					if (xOffset>=0 && xOffset <=xDif)
+					if (xOffset>0 && xOffset <=xDif)
 						xOffset--;
 					else if (xOffset<0)
 						xOffset=0;
@@ -285,7 +285,11 @@ namespace SmartPhoneAlbum
 			if (menuItem7.Checked==false)
 				menuItem7.Checked=true;
 			else if (menuItem7.Checked==true)
+			{
 				menuItem7.Checked=false;
+				pictureBox1.Image=imgPan;
+			}
+			Invalidate();
 		}
 	}
 }
