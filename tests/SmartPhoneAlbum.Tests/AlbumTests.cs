@@ -26,6 +26,7 @@ namespace SmartPhoneAlbum.Tests
 			Picture(8, 8).Save(Path.Combine(dir, "b.gif"), ImageFormat.Gif);
 			Picture(200, 200).Save(Path.Combine(dir, "c.BMP"), ImageFormat.Bmp);
 			File.WriteAllText(Path.Combine(dir, "d.txt"), "text");
+			File.WriteAllText(Path.Combine(dir, "e.jpg"), "");
 			main.Show();
 		}
 
@@ -134,8 +135,8 @@ namespace SmartPhoneAlbum.Tests
 			Browse();
 			Assert.Equal("..", Names[0]);
 			Assert.Equal(0, Icon("sub"));
-			Assert.Equal(new[] { 2, 3, 4 }, new[] { "a.jpg", "b.gif", "c.BMP" }.Select(Icon).OrderBy(i => i));
-			Assert.Equal(5, Field<ImageList>(main, "imgThumbnail").Images.Count);
+			Assert.Equal(new[] { 2, 3, 4, 5 }, new[] { "a.jpg", "b.gif", "c.BMP", "e.jpg" }.Select(Icon).OrderBy(i => i));
+			Assert.Equal(6, Field<ImageList>(main, "imgThumbnail").Images.Count);
 			Assert.Equal(1, Icon("d.txt"));
 		}
 
@@ -160,8 +161,10 @@ namespace SmartPhoneAlbum.Tests
 			Browse();
 			string[] before = Names;
 			Activate("d.txt");
+			Activate("e.jpg");
 			Assert.Equal(before, Names);
-			Assert.Equal(5, Field<ImageList>(main, "imgThumbnail").Images.Count);
+			Assert.Empty(Application.OpenForms.OfType<frmShow>());
+			Assert.Equal(6, Field<ImageList>(main, "imgThumbnail").Images.Count);
 			Activate("sub");
 			Assert.Equal(new[] { ".." }, Names);
 		}

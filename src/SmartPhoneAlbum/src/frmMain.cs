@@ -132,7 +132,14 @@ namespace SmartPhoneAlbum
 					strLeaf.EndsWith(".gif")|| strLeaf.EndsWith(".BMP")|| strLeaf.EndsWith(".bmp"))
 				{
 					focus++;
-					imgThumb=new Bitmap(file);
+					try
+					{
+						imgThumb=new Bitmap(file);
+					}
+					catch (ArgumentException)
+					{
+						imgThumb=fileIcon;
+					}
 					imgThumbnail.Images.Add(imgThumb);
 					LVItem.ImageIndex=focus;
 				}

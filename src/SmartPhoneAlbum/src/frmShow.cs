@@ -86,7 +86,15 @@ namespace SmartPhoneAlbum
 
 		private void frmShow_Load(object sender, System.EventArgs e)
 		{
-			imgLarge=new Bitmap(strImgFile);
+			try
+			{
+				imgLarge=new Bitmap(strImgFile);
+			}
+			catch (ArgumentException)
+			{
+				Close();
+				return;
+			}
 			pictureBox1.Image=imgLarge;
 			xOffset=0;
 			yOffset=0;
