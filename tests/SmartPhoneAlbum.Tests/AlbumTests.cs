@@ -181,7 +181,7 @@ namespace SmartPhoneAlbum.Tests
 				frmShow view = Application.OpenForms.OfType<frmShow>().Single();
 				modal = view.Modal;
 				pixel = Image(view).GetPixel(5, 7);
-				Click(view, "menuItem1");
+				Click(view, "mnuBack");
 			});
 			Activate("c.BMP");
 			Assert.True(timer.Enabled);
@@ -197,11 +197,11 @@ namespace SmartPhoneAlbum.Tests
 		{
 			frmShow view = View("c.BMP");
 			PictureBox box = Field<PictureBox>(view, "pictureBox1");
-			Click(view, "menuItem3");
+			Click(view, "mnuCenter");
 			Assert.Equal(PictureBoxSizeMode.CenterImage, box.SizeMode);
-			Click(view, "menuItem4");
+			Click(view, "mnuStretch");
 			Assert.Equal(PictureBoxSizeMode.StretchImage, box.SizeMode);
-			Click(view, "menuItem5");
+			Click(view, "mnuNormal");
 			Assert.Equal(PictureBoxSizeMode.Normal, box.SizeMode);
 		}
 
@@ -209,16 +209,16 @@ namespace SmartPhoneAlbum.Tests
 		public void MonoColoredTurnsGreyAndBack()
 		{
 			frmShow view = View("c.BMP");
-			Click(view, "menuItem6");
-			Assert.Equal("Multi-Colored", Field<MenuItem>(view, "menuItem6").Text);
+			Click(view, "mnuMonoColored");
+			Assert.Equal("Multi-Colored", Field<MenuItem>(view, "mnuMonoColored").Text);
 			for (int y = 0; y < 200; y += 9)
 				for (int x = 0; x < 200; x += 7)
 				{
 					int average = (x + y + 100) / 3;
 					Assert.Equal(Color.FromArgb(average, average, average).ToArgb(), Image(view).GetPixel(x, y).ToArgb());
 				}
-			Click(view, "menuItem6");
-			Assert.Equal("Mono-Colored", Field<MenuItem>(view, "menuItem6").Text);
+			Click(view, "mnuMonoColored");
+			Assert.Equal("Mono-Colored", Field<MenuItem>(view, "mnuMonoColored").Text);
 			Assert.Equal(Color.FromArgb(150, 30, 100).ToArgb(), Image(view).GetPixel(150, 30).ToArgb());
 		}
 
@@ -227,7 +227,7 @@ namespace SmartPhoneAlbum.Tests
 		{
 			frmShow view = View("c.BMP");
 			view.Update();
-			Click(view, "menuItem7");
+			Click(view, "mnuPan");
 			view.Update();
 			Assert.Equal(new Size(176, 179), Image(view).Size);
 			foreach (Keys key in new[] { Keys.Up, Keys.Left, Keys.Right, Keys.Right, Keys.Right, Keys.Down, Keys.Down })
@@ -238,12 +238,12 @@ namespace SmartPhoneAlbum.Tests
 				Call(view, "OnKeyDown", new KeyEventArgs(Keys.Right));
 			view.Update();
 			Assert.Equal(Color.FromArgb(200 - 176, 2, 100).ToArgb(), Image(view).GetPixel(0, 0).ToArgb());
-			Click(view, "menuItem6");
+			Click(view, "mnuMonoColored");
 			Call(view, "OnKeyDown", new KeyEventArgs(Keys.Down));
 			view.Update();
 			int average = (200 - 176 + 3 + 100) / 3;
 			Assert.Equal(Color.FromArgb(average, average, average).ToArgb(), Image(view).GetPixel(0, 0).ToArgb());
-			Click(view, "menuItem7");
+			Click(view, "mnuPan");
 			Assert.Equal(new Size(200, 200), Image(view).Size);
 		}
 

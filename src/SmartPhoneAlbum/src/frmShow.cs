@@ -16,19 +16,19 @@ namespace SmartPhoneAlbum
 		private bool bTurn=false;
 		private bool bGrey=false;
 		private System.Windows.Forms.MainMenu mainMenu1;
-		private System.Windows.Forms.MenuItem menuItem1;
-		private System.Windows.Forms.MenuItem menuItem2;
-		private System.Windows.Forms.MenuItem menuItem3;
-		private System.Windows.Forms.MenuItem menuItem4;
-		private System.Windows.Forms.MenuItem menuItem5;
-		private System.Windows.Forms.MenuItem menuItem6;
+		private System.Windows.Forms.MenuItem mnuBack;
+		private System.Windows.Forms.MenuItem mnuMenu;
+		private System.Windows.Forms.MenuItem mnuCenter;
+		private System.Windows.Forms.MenuItem mnuStretch;
+		private System.Windows.Forms.MenuItem mnuNormal;
+		private System.Windows.Forms.MenuItem mnuMonoColored;
 		public string strImgFile;
 		private int xOffset;
 		private int yOffset;
 		private int xDif;
 		private int yDif;
 		private System.Drawing.Rectangle rectBuff;
-		private System.Windows.Forms.MenuItem menuItem7;
+		private System.Windows.Forms.MenuItem mnuPan;
 		public frmShow(System.Windows.Forms.Form parentForm)
 		{
 			//
@@ -41,35 +41,35 @@ namespace SmartPhoneAlbum
 		{
 			this.pictureBox1 = new System.Windows.Forms.PictureBox();
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
-			this.menuItem3 = new System.Windows.Forms.MenuItem();
-			this.menuItem4 = new System.Windows.Forms.MenuItem();
-			this.menuItem5 = new System.Windows.Forms.MenuItem();
-			this.menuItem6 = new System.Windows.Forms.MenuItem();
-			this.menuItem7 = new System.Windows.Forms.MenuItem();
+			this.mnuBack = new System.Windows.Forms.MenuItem();
+			this.mnuMenu = new System.Windows.Forms.MenuItem();
+			this.mnuCenter = new System.Windows.Forms.MenuItem();
+			this.mnuStretch = new System.Windows.Forms.MenuItem();
+			this.mnuNormal = new System.Windows.Forms.MenuItem();
+			this.mnuMonoColored = new System.Windows.Forms.MenuItem();
+			this.mnuPan = new System.Windows.Forms.MenuItem();
 			this.pictureBox1.Location = new System.Drawing.Point(0, 0);
 			this.pictureBox1.Size = new System.Drawing.Size(176, 179);
-			this.mainMenu1.MenuItems.Add(this.menuItem1);
-			this.mainMenu1.MenuItems.Add(this.menuItem2);
-			this.menuItem1.Text = "Back";
-			this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click);
-			this.menuItem2.MenuItems.Add(this.menuItem3);
-			this.menuItem2.MenuItems.Add(this.menuItem4);
-			this.menuItem2.MenuItems.Add(this.menuItem5);
-			this.menuItem2.MenuItems.Add(this.menuItem6);
-			this.menuItem2.MenuItems.Add(this.menuItem7);
-			this.menuItem2.Text = "Menu";
-			this.menuItem3.Text = "Center";
-			this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click);
-			this.menuItem4.Text = "Stretch";
-			this.menuItem4.Click += new System.EventHandler(this.menuItem4_Click);
-			this.menuItem5.Text = "Normal";
-			this.menuItem5.Click += new System.EventHandler(this.menuItem5_Click);
-			this.menuItem6.Text = "Mono-Colored";
-			this.menuItem6.Click += new System.EventHandler(this.menuItem6_Click);
-			this.menuItem7.Text = "Pan";
-			this.menuItem7.Click += new System.EventHandler(this.menuItem7_Click);
+			this.mainMenu1.MenuItems.Add(this.mnuBack);
+			this.mainMenu1.MenuItems.Add(this.mnuMenu);
+			this.mnuBack.Text = "Back";
+			this.mnuBack.Click += new System.EventHandler(this.mnuBack_Click);
+			this.mnuMenu.MenuItems.Add(this.mnuCenter);
+			this.mnuMenu.MenuItems.Add(this.mnuStretch);
+			this.mnuMenu.MenuItems.Add(this.mnuNormal);
+			this.mnuMenu.MenuItems.Add(this.mnuMonoColored);
+			this.mnuMenu.MenuItems.Add(this.mnuPan);
+			this.mnuMenu.Text = "Menu";
+			this.mnuCenter.Text = "Center";
+			this.mnuCenter.Click += new System.EventHandler(this.mnuCenter_Click);
+			this.mnuStretch.Text = "Stretch";
+			this.mnuStretch.Click += new System.EventHandler(this.mnuStretch_Click);
+			this.mnuNormal.Text = "Normal";
+			this.mnuNormal.Click += new System.EventHandler(this.mnuNormal_Click);
+			this.mnuMonoColored.Text = "Mono-Colored";
+			this.mnuMonoColored.Click += new System.EventHandler(this.mnuMonoColored_Click);
+			this.mnuPan.Text = "Pan";
+			this.mnuPan.Click += new System.EventHandler(this.mnuPan_Click);
 			this.ClientSize = new System.Drawing.Size(176, 180);
 			this.Controls.Add(this.pictureBox1);
 			this.Menu = this.mainMenu1;
@@ -107,22 +107,22 @@ namespace SmartPhoneAlbum
 				yDif=0;
 		}
 
-		private void menuItem1_Click(object sender, System.EventArgs e)
+		private void mnuBack_Click(object sender, System.EventArgs e)
 		{
 			Close();
 		}
 
-		private void menuItem3_Click(object sender, System.EventArgs e)
+		private void mnuCenter_Click(object sender, System.EventArgs e)
 		{
 			pictureBox1.SizeMode=PictureBoxSizeMode.CenterImage;
 		}
 
-		private void menuItem4_Click(object sender, System.EventArgs e)
+		private void mnuStretch_Click(object sender, System.EventArgs e)
 		{
 			pictureBox1.SizeMode=PictureBoxSizeMode.StretchImage;
 		}
 
-		private void menuItem5_Click(object sender, System.EventArgs e)
+		private void mnuNormal_Click(object sender, System.EventArgs e)
 		{
 			pictureBox1.SizeMode=PictureBoxSizeMode.Normal;
 		}
@@ -164,18 +164,18 @@ namespace SmartPhoneAlbum
 			}
 			Cursor.Current=Cursors.Default;
 		}
-		private void menuItem6_Click(object sender, System.EventArgs e)
+		private void mnuMonoColored_Click(object sender, System.EventArgs e)
 		{
 			if (bTurn==false)
 			{
-				menuItem6.Text="Multi-Colored";
+				mnuMonoColored.Text="Multi-Colored";
 				TurnToGrey();
 				imgPan=new Bitmap(imgGrey);
 
 			}
 			else
 			{
-				menuItem6.Text="Mono-Colored";
+				mnuMonoColored.Text="Mono-Colored";
 				TurnToGrey();
 				imgPan=new Bitmap(imgLarge);
 			}
@@ -277,7 +277,7 @@ namespace SmartPhoneAlbum
 
 		private void frmShow_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			if (menuItem7.Checked==true)
+			if (mnuPan.Checked==true)
 			{
 				rectBuff=new Rectangle(xOffset,yOffset,pictureBox1.Width,pictureBox1.Height);
 				imgBuff=new Bitmap(pictureBox1.Width,pictureBox1.Height);
@@ -288,13 +288,13 @@ namespace SmartPhoneAlbum
 			}
 		}
 
-		private void menuItem7_Click(object sender, System.EventArgs e)
+		private void mnuPan_Click(object sender, System.EventArgs e)
 		{
-			if (menuItem7.Checked==false)
-				menuItem7.Checked=true;
-			else if (menuItem7.Checked==true)
+			if (mnuPan.Checked==false)
+				mnuPan.Checked=true;
+			else if (mnuPan.Checked==true)
 			{
-				menuItem7.Checked=false;
+				mnuPan.Checked=false;
 				pictureBox1.Image=imgPan;
 			}
 			Invalidate();
