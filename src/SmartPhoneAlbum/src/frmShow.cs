@@ -154,12 +154,12 @@ namespace SmartPhoneAlbum
 					}
 					bGrey=true;
 				}
-				pictureBox1.Image=(Image)imgGrey;
+				pictureBox1.Image=imgGrey;
 				bTurn=true;
 			}
 			else
 			{
-				pictureBox1.Image=(Image)imgBuffer;
+				pictureBox1.Image=imgBuffer;
 				bTurn=false;
 			}
 			Cursor.Current=Cursors.Default;
