@@ -116,7 +116,7 @@ namespace SmartPhoneAlbum
 				LVItem.ImageIndex=0;
 				lstShowImg.Items.Add(LVItem);
 			}
-			int focus=1;
+			int imageIndex=1;
 			foreach (string file in files)
 			{
 				if (depth==0)
@@ -131,7 +131,7 @@ namespace SmartPhoneAlbum
 				if (strLeaf.EndsWith(".JPG") || strLeaf.EndsWith(".jpg") || strLeaf.EndsWith(".GIF") ||
 					strLeaf.EndsWith(".gif")|| strLeaf.EndsWith(".BMP")|| strLeaf.EndsWith(".bmp"))
 				{
-					focus++;
+					imageIndex++;
 					try
 					{
 						imgThumb=new Bitmap(file);
@@ -141,7 +141,7 @@ namespace SmartPhoneAlbum
 						imgThumb=fileIcon;
 					}
 					imgThumbnail.Images.Add(imgThumb);
-					LVItem.ImageIndex=focus;
+					LVItem.ImageIndex=imageIndex;
 				}
 				else
 					LVItem.ImageIndex=1;
